@@ -1,0 +1,13 @@
+using UnityEngine;
+
+public enum BaseEnemyTypes
+{
+    Fly,
+    Worm,
+    Warrior,
+    Beast,
+    MineCart,
+    Squid,
+    laserplant,
+    earthWorm
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public enum Direction
+{
+    left,
+    right,
+    up,
+    down,
+    none
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public enum EnemyTypes
+{
+    basicShoot,
+    hitAndRun,
+    basicWalk,
+    leftRightNoShoot, //Worm
+    alienFly,
+    earthWorm,
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public enum MovementState
+{
+    idle,
+    walking,
+    shooting,
+    die
+}

@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public enum PickUpTypes
+{
+    gem,
+    pickaxe,
+    bullets,
+    apple,
+    cherry,
+    cookie,
+    boxOCrystals
+}

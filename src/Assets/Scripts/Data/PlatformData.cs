@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public enum PlatformDirection
+{
+    none, horizontal, vertical,circular
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public enum RatingTypes
+{
+    rate, reminder, norating
+}
