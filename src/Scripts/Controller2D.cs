@@ -92,6 +92,8 @@ public class Controller2D : RayCastInfo
 
             if (raycastHit)
             {
+                if (TestForLever(raycastHit))
+                    break;
                 if (raycastHit.collider.gameObject.layer == 13)
                 {
                     break;

@@ -277,7 +277,7 @@ public class MainScript : MonoBehaviour {
 	
 	public RatingTypes GetRating(RatingTypes ratingType)
 	{
-		return (RatingTypes)(int)PlayerPrefsX.GetLong("ratingChoice", (int)RatingTypes.maybe);
+		return (RatingTypes)(int)PlayerPrefsX.GetLong("ratingChoice", (int)RatingTypes.reminder);
 	}
 	
 	public bool ReadyToShowAd(){

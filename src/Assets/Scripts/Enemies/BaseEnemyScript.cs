@@ -57,7 +57,7 @@ public class BaseEnemyScript : MonoBehaviour
         {
             Debug.LogError(gameObject.name + ": for this type you must have an HitRunEnemyScript on this enemy!");
         }
-        else if (MainScript.instance.DEBUGMODE && baseEnemyType == BaseEnemyTypes.Bat && GetComponent<AlienFlyScript>() == null)
+        else if (MainScript.instance.DEBUGMODE && baseEnemyType == BaseEnemyTypes.Fly && GetComponent<AlienFlyScript>() == null)
         {
             Debug.LogError(gameObject.name + ": for this type you must have an AlienFlyscript on this enemy!");
         }

@@ -1,6 +1,0 @@
-using UnityEngine;
-
-public enum PlatformDirection
-{
-    none, horizontal, vertical,circular
-}

@@ -1,6 +1,0 @@
-using UnityEngine;
-
-public enum RatingTypes
-{
-    rate, reminder, norating
-}
