@@ -59,11 +59,13 @@ namespace CrystalHunt.Example
             else Engine.Print("unknown key " + name);
         }
 
+        /// <summary>A click, and the frame in which it happens.</summary>
         public static void Click(string name)
         {
             GameObject go = Press(name);
             if (go == null) return;
             Release(go, true);
+            Engine.Frame(FrameTime);
         }
 
         public static void Hold(string name, float seconds)
@@ -72,6 +74,7 @@ namespace CrystalHunt.Example
             if (go == null) return;
             Wait(seconds);
             Release(go, false);
+            Engine.Frame(FrameTime);
         }
 
         static GameObject Press(string name)

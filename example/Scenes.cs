@@ -216,9 +216,9 @@ namespace CrystalHunt.Example
 
         // ---- scenes 4 to 25: the levels, one layout
         //
-        // Floor from x -3 (a pit with the level's bottom to the left) to 90, a gap at 19-21 that the
-        // terminal's platform fills; an upper ledge (pass-through) at y 2.5 from x 32 to 78 with the
-        // enemies; the exit door at 85.
+        // Floor from x -3 (a pit with the level's bottom to the left) to 94, a gap at 19-21 that the
+        // terminal's platform fills; an upper ledge (pass-through) at y 2.5 from x 36 to 82 with the
+        // enemies; the exit door at 89.
 
         const int Player = 8, Ground = 9, Pickups = 10, Enemies = 11, Levers = 12, PassThrough = 13,
                   Stools = 15, Poisonous = 16, Gas = 17, BelowLevel = 19;
@@ -239,13 +239,13 @@ namespace CrystalHunt.Example
             level.score_500 = Prefab<Transform>("score500", 2);
             level.score_750 = Prefab<Transform>("score750", 2);
 
-            BoxCollider2D bounds = Block("levelBounds", -9.5f, 90.5f, -9, 12, 0).GetComponent<BoxCollider2D>();
+            BoxCollider2D bounds = Block("levelBounds", -9.5f, 94.5f, -9, 12, 0).GetComponent<BoxCollider2D>();
             Block("leftWall", -9.5f, -9, -9, 12, Ground);
-            Block("rightWall", 90, 90.5f, -9, 12, Ground);
+            Block("rightWall", 94, 94.5f, -9, 12, Ground);
             Block("floorA", -3, 19, -1, 0, Ground);
-            Block("floorB", 21, 90, -1, 0, Ground);
-            Block("belowLevel", -9, 90, -9, -8, BelowLevel).GetComponent<BoxCollider2D>().isTrigger = true;
-            Block("upperLedge", 32, 78, Ledge - 0.2f, Ledge, PassThrough);
+            Block("floorB", 21, 94, -1, 0, Ground);
+            Block("belowLevel", -9, 94, -9, -8, BelowLevel).GetComponent<BoxCollider2D>().isTrigger = true;
+            Block("upperLedge", 36, 82, Ledge - 0.2f, Ledge, PassThrough);
             Block("jumpStool", -2.5f, -1.5f, 0, 0.4f, Stools).AddComponent<Animator>();
 
             Obj("startDoor", null, 0, 0.5f).AddComponent<StartDoorScript>();
@@ -264,9 +264,9 @@ namespace CrystalHunt.Example
 
             PlatformController platform = Platform("platform", 20, -0.25f, PlatformDirection.horizontal, new Vector2(4, 0));
             platform.active = false;
-            Obj("terminal", null, 17, 0.5f, 0, "terminal").AddComponent<TerminalScript>().platform = platform;
-            Platform("liftPlatform", 86, 4, PlatformDirection.vertical, new Vector2(0, 3));
-            Platform("wheelPlatform", 80, 8, PlatformDirection.circular, new Vector2(0, -1.5f));
+            Obj("terminal", null, 18.5f, 0.5f, 0, "terminal").AddComponent<TerminalScript>().platform = platform;
+            Platform("liftPlatform", 91, 4, PlatformDirection.vertical, new Vector2(0, 3));
+            Platform("wheelPlatform", 84, 8, PlatformDirection.circular, new Vector2(0, -1.5f));
 
             LeverPlantAndEnemies();
             AirVent();
@@ -394,15 +394,16 @@ namespace CrystalHunt.Example
         {
             Transform spore = Bullet("spore", Layers(Ground, Player));
 
-            LeverScript lever = Obj("lever", null, 22, 0.5f, Levers).AddComponent<LeverScript>();
+            LeverScript lever = Obj("lever", null, 26, 0.5f, Levers).AddComponent<LeverScript>();
             Box(lever.gameObject, 0.4f, 1);
             lever.gameObject.AddComponent<Animator>();
-            lever.door = Obj("plantDoor", null, 30, 0.5f).transform;
+            lever.door = Obj("plantDoor", null, 37, Ledge).transform;
 
-            LaserScript plant = Enemy<LaserScript>("plant", 30, 0.5f, "Untagged", BaseEnemyTypes.laserplant, EnemyTypes.basicShoot, Poisonous);
+            float onLedge = Ledge + 0.5f;
+            LaserScript plant = Enemy<LaserScript>("plant", 37, onLedge, "Untagged", BaseEnemyTypes.laserplant, EnemyTypes.basicShoot, Poisonous);
             plant.lever = lever;
             plant.moveDirection = Direction.none;
-            plant.faceDirection = Direction.left;
+            plant.faceDirection = Direction.right;
             plant.enemyMask = Layers(Player);
             plant.projectile = spore;
             plant.fireLocationLeft = Obj("plantMouthLeft", plant.transform, -0.5f, 0.1f).transform;
@@ -412,45 +413,46 @@ namespace CrystalHunt.Example
             glow.AddComponent<MeshRenderer>();
             glow.AddComponent<PlantGlowScript>();
 
-            float onLedge = Ledge + 0.5f;
-            HitRunEnemyScript beast = Enemy<HitRunEnemyScript>("beast", 36, onLedge, "hitAndRunEnemy", BaseEnemyTypes.Beast, EnemyTypes.hitAndRun);
-            beast.moveDirection = Direction.right;
-            Post("post1", 40);
+            Post("post1", 44);
 
-            EnemyScript walker = Enemy<EnemyScript>("walker", 45, onLedge, "defaultShootEnemy", BaseEnemyTypes.Warrior, EnemyTypes.basicShoot);
+            EnemyScript walker = Enemy<EnemyScript>("walker", 49, onLedge, "defaultShootEnemy", BaseEnemyTypes.Warrior, EnemyTypes.basicShoot);
             walker.enemyMask = Layers(Player);
             walker.projectile = Bullet("javelin", Layers(Ground, Player));
             walker.viewLength = 6;
-            Post("post2", 50);
+            Post("post2", 54);
 
-            AlienFlyScript fly = Enemy<AlienFlyScript>("fly", 56, onLedge + 0.2f, "alienFly", BaseEnemyTypes.Fly, EnemyTypes.alienFly);
+            AlienFlyScript fly = Enemy<AlienFlyScript>("fly", 60, onLedge + 0.2f, "alienFly", BaseEnemyTypes.Fly, EnemyTypes.alienFly);
             Obj("flySprite", fly.transform).AddComponent<SpriteRenderer>();
             fly.localWayPoints = new[] { Vector2.zero, new Vector2(-3, 0) };
             fly.moveSpeed = 1;
 
-            Post("post3", 60);
-            AlienWormScript worm = Enemy<AlienWormScript>("worm", 63, Ledge + 0.25f, "alienWorm", BaseEnemyTypes.Worm, EnemyTypes.leftRightNoShoot);
+            Post("post3", 64);
+            AlienWormScript worm = Enemy<AlienWormScript>("worm", 67, Ledge + 0.25f, "alienWorm", BaseEnemyTypes.Worm, EnemyTypes.leftRightNoShoot);
             worm.GetComponent<BoxCollider2D>().size = new Vector2(1, 0.5f);
             PolygonCollider2D alive = worm.gameObject.AddComponent<PolygonCollider2D>();
             alive.points = new[] { new Vector2(-0.5f, -0.25f), new Vector2(0.5f, -0.25f), new Vector2(0, 0.35f) };
             alive.isTrigger = true;
-            Post("post4", 66);
+            Post("post4", 70);
 
-            EarthWormScript earthWorm = Enemy<EarthWormScript>("earthWorm", 72, onLedge, "Untagged", BaseEnemyTypes.earthWorm, EnemyTypes.earthWorm);
+            EarthWormScript earthWorm = Enemy<EarthWormScript>("earthWorm", 74, onLedge, "Untagged", BaseEnemyTypes.earthWorm, EnemyTypes.earthWorm);
             earthWorm.faceDirection = Direction.left;
             earthWorm.enemyMask = Layers(Player);
             earthWorm.viewLength = 1.5f;
             earthWorm.sensorLeft = Obj("earthWormSensorTop", earthWorm.transform, -0.45f, 0.3f).transform;
             earthWorm.sensorRight = Obj("earthWormSensorBottom", earthWorm.transform, -0.45f, -0.3f).transform;
 
-            GameObject rotator = Obj("rotator", null, 60, 6);
+            Post("post5", 77);
+            HitRunEnemyScript beast = Enemy<HitRunEnemyScript>("beast", 80, onLedge, "hitAndRunEnemy", BaseEnemyTypes.Beast, EnemyTypes.hitAndRun);
+            beast.moveDirection = Direction.right;
+
+            GameObject rotator = Obj("rotator", null, 64, 6);
             rotator.AddComponent<SpriteRenderer>();
             rotator.AddComponent<RotaterScript>().rotateSpeed = 45;
         }
 
         static void AirVent()
         {
-            GameObject go = Obj("airvent", null, 81, 0);
+            GameObject go = Obj("airvent", null, 85, 0);
             go.AddComponent<ParticleSystem>();
             go.AddComponent<Animator>();
             AirventScript vent = go.AddComponent<AirventScript>();
@@ -465,7 +467,7 @@ namespace CrystalHunt.Example
 
         static void ExitDoor()
         {
-            GameObject go = Obj("exitDoor", null, 85, 0.5f);
+            GameObject go = Obj("exitDoor", null, 89, 0.5f);
             go.AddComponent<ParticleSystem>();
             ExitDoorScript door = go.AddComponent<ExitDoorScript>();
             for (int i = 1; i <= 2; i++) Obj("plank" + i, go.transform, 0, i * 0.3f, 0, "plank").AddComponent<SpriteRenderer>();
