@@ -380,6 +380,7 @@ namespace CrystalHunt.Example
             enemy.baseEnemyType = type;
             enemy.enemyType = kind;
             enemy.health = 2;
+            enemy.hasWalkingAnim = enemy.hasShootingAnim = enemy.hasDieAnim = true;
             enemy.hitMaterial = new Material { name = "hit" };
             enemy.deathExplosion = Prefab<Transform>(name + "Explosion");
             return enemy;
@@ -419,6 +420,7 @@ namespace CrystalHunt.Example
             walker.enemyMask = Layers(Player);
             walker.projectile = Bullet("javelin", Layers(Ground, Player));
             walker.viewLength = 6;
+            walker.moveSpeed = 1;
             Post("post2", 54);
 
             AlienFlyScript fly = Enemy<AlienFlyScript>("fly", 60, onLedge + 0.2f, "alienFly", BaseEnemyTypes.Fly, EnemyTypes.alienFly);
@@ -427,10 +429,11 @@ namespace CrystalHunt.Example
             fly.moveSpeed = 1;
 
             Post("post3", 64);
-            AlienWormScript worm = Enemy<AlienWormScript>("worm", 67, Ledge + 0.25f, "alienWorm", BaseEnemyTypes.Worm, EnemyTypes.leftRightNoShoot);
-            worm.GetComponent<BoxCollider2D>().size = new Vector2(1, 0.5f);
+            AlienWormScript worm = Enemy<AlienWormScript>("worm", 67, onLedge, "alienWorm", BaseEnemyTypes.Worm, EnemyTypes.leftRightNoShoot);
+            worm.GetComponent<BoxCollider2D>().size = new Vector2(1, 0.4f);
+            worm.GetComponent<BoxCollider2D>().offset = new Vector2(0, -0.3f);
             PolygonCollider2D alive = worm.gameObject.AddComponent<PolygonCollider2D>();
-            alive.points = new[] { new Vector2(-0.5f, -0.25f), new Vector2(0.5f, -0.25f), new Vector2(0, 0.35f) };
+            alive.points = new[] { new Vector2(-0.5f, -0.5f), new Vector2(0.5f, -0.5f), new Vector2(0, 0.4f) };
             alive.isTrigger = true;
             Post("post4", 70);
 
