@@ -1,5 +1,5 @@
 // Stand-in for Unity's renderers, animation, particles, audio, camera and gizmos (UnityEngine): plain
-// components that keep what the scripts set. A played clip prints "sound NAME".
+// components that keep what the scripts set. A played clip prints "sound NAME", a stopped one "sound stopped NAME".
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -104,7 +104,11 @@ namespace UnityEngine
             Engine.Print("sound " + (clip == null ? "none" : clip.name));
         }
 
-        public void Stop() { isPlaying = false; }
+        public void Stop()
+        {
+            if (isPlaying) Engine.Print("sound stopped " + (clip == null ? "none" : clip.name));
+            isPlaying = false;
+        }
 
         public void PlayOneShot(AudioClip oneShot) { Engine.Print("sound " + (oneShot == null ? "none" : oneShot.name)); }
     }
