@@ -285,7 +285,6 @@ namespace UnityEngine
                 }
                 bool due = c.wait is WaitForSeconds ? Time.time >= c.resumeTime - 1e-6
                          : c.wait is WWW www ? www.isDone
-                         : c.wait is Coroutine other ? other.done
                          : Time.frameCount >= c.resumeFrame;
                 if (due) Advance(c);
             }
