@@ -216,9 +216,10 @@ namespace CrystalHunt.Example
 
         // ---- scenes 4 to 25: the levels, one layout
         //
-        // Floor from x -3 (a pit with the level's bottom to the left) to 94, a gap at 19-21 that the
-        // terminal's platform fills; an upper ledge (pass-through) at y 2.5 from x 36 to 82 with the
-        // enemies; the exit door at 89.
+        // Floor from x -3 (a pit with the level's bottom to the left) to 102, a gap at 19-21 that the
+        // terminal's platform fills; a squid above the floor at 35; an upper ledge (pass-through) at y 2.5
+        // from x 36 to 82 with the other enemies; the exit door at 89; then the lift and the wheel, whose
+        // undersides stay above the player's head.
 
         const int Player = 8, Ground = 9, Pickups = 10, Enemies = 11, Levers = 12, PassThrough = 13,
                   Stools = 15, Poisonous = 16, Gas = 17, BelowLevel = 19;
@@ -239,12 +240,12 @@ namespace CrystalHunt.Example
             level.score_500 = Prefab<Transform>("score500", 2);
             level.score_750 = Prefab<Transform>("score750", 2);
 
-            BoxCollider2D bounds = Block("levelBounds", -9.5f, 94.5f, -9, 12, 0).GetComponent<BoxCollider2D>();
+            BoxCollider2D bounds = Block("levelBounds", -9.5f, 102.5f, -9, 12, 0).GetComponent<BoxCollider2D>();
             Block("leftWall", -9.5f, -9, -9, 12, Ground);
-            Block("rightWall", 94, 94.5f, -9, 12, Ground);
+            Block("rightWall", 102, 102.5f, -9, 12, Ground);
             Block("floorA", -3, 19, -1, 0, Ground);
-            Block("floorB", 21, 94, -1, 0, Ground);
-            Block("belowLevel", -9, 94, -9, -8, BelowLevel).GetComponent<BoxCollider2D>().isTrigger = true;
+            Block("floorB", 21, 102, -1, 0, Ground);
+            Block("belowLevel", -9, 102, -9, -8, BelowLevel).GetComponent<BoxCollider2D>().isTrigger = true;
             Block("upperLedge", 36, 82, Ledge - 0.2f, Ledge, PassThrough);
             Block("jumpStool", -2.5f, -1.5f, 0, 0.4f, Stools).AddComponent<Animator>();
 
@@ -259,14 +260,17 @@ namespace CrystalHunt.Example
             box.emptyBox = Obj("emptyBox", box.transform);
             box.emptyBox.SetActive(false);
             box.crystalPS = Particles("boxCrystals", box.transform);
+            Pickup("apple", 29, PickUpTypes.apple);
+            Pickup("pickaxe", 31, PickUpTypes.pickaxe);
+            Pickup("cookie", 33, PickUpTypes.cookie);
             Obj("captive1", null, 12, 0.5f, 0, "Slave").AddComponent<SlaveScript>();
             Obj("captive2", null, 14, 0.5f, 0, "Slave").AddComponent<SlaveScript>();
 
             PlatformController platform = Platform("platform", 20, -0.25f, PlatformDirection.horizontal, new Vector2(4, 0));
             platform.active = false;
             Obj("terminal", null, 18.5f, 0.5f, 0, "terminal").AddComponent<TerminalScript>().platform = platform;
-            Platform("liftPlatform", 91, 4, PlatformDirection.vertical, new Vector2(0, 3));
-            Platform("wheelPlatform", 84, 8, PlatformDirection.circular, new Vector2(0, -1.5f));
+            Platform("liftPlatform", 92, 1.25f, PlatformDirection.vertical, new Vector2(0, 3));
+            Platform("wheelPlatform", 98, 4.25f, PlatformDirection.circular, new Vector2(0, -1.5f));
 
             LeverPlantAndEnemies();
             AirVent();
@@ -427,6 +431,13 @@ namespace CrystalHunt.Example
             Obj("flySprite", fly.transform).AddComponent<SpriteRenderer>();
             fly.localWayPoints = new[] { Vector2.zero, new Vector2(-3, 0) };
             fly.moveSpeed = 1;
+
+            AlienFlyScript squid = Enemy<AlienFlyScript>("squid", 35, 2.2f, "alienFly", BaseEnemyTypes.Squid, EnemyTypes.alienFly);
+            Obj("squidSprite", squid.transform).AddComponent<SpriteRenderer>();
+            squid.localWayPoints = new[] { Vector2.zero, new Vector2(-1, 0) };
+            squid.moveSpeed = 1;
+            squid.eye = Prefab<Transform>("squidEye", 2);
+            squid.eye.gameObject.AddComponent<Rigidbody2D>();
 
             Post("post3", 64);
             AlienWormScript worm = Enemy<AlienWormScript>("worm", 67, onLedge, "alienWorm", BaseEnemyTypes.Worm, EnemyTypes.leftRightNoShoot);

@@ -92,8 +92,7 @@ public class Controller2D : RayCastInfo
 
             if (raycastHit)
             {
-                if (TestForLever(raycastHit))
-                    break;
+                TestForLever(raycastHit);
                 if (raycastHit.collider.gameObject.layer == 13)
                 {
                     break;

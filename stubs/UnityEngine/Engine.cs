@@ -53,6 +53,7 @@ namespace UnityEngine
             sceneToLoad = null;
             activeScene = -1;
             QuitRequested = false;
+            WWW.reachable = false;
             Time.Reset();
             Input.Reset();
             PlayerPrefs.DeleteAll();
@@ -72,6 +73,11 @@ namespace UnityEngine
         public static void LoadScene(int buildIndex)
         {
             sceneToLoad = null;
+            if (!scenes.ContainsKey(buildIndex))
+            {
+                Print("error: scene " + buildIndex + " can't be loaded: it is not in the build");
+                return;
+            }
             foreach (GameObject go in objects.ToArray())
             {
                 if (go.transform.parent == null && !go.keepOnLoad) DestroyNow(go);
@@ -445,10 +451,14 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Field)]
     public class SerializeField : Attribute { }
 
-    /// <summary>There is no network here: every request ends at once with an error and never connects.</summary>
+    /// <summary>There is no network here: every request ends at once with an error and never connects,
+    /// unless the host has made every address reachable.</summary>
     public class WWW
     {
-        public WWW(string url) { error = "no network here: " + url + " was not reached"; }
+        /// <summary>Set by the host's "online": from then on every address is reached.</summary>
+        public static bool reachable;
+
+        public WWW(string url) { if (!reachable) error = "no network here: " + url + " was not reached"; }
 
         public string error { get; private set; }
         public bool isDone { get { return true; } }

@@ -134,6 +134,8 @@ namespace UnityEngine
         public static Color magenta { get { return new Color(1, 0, 1); } }
 
         public static implicit operator Color(Color32 c) { return new Color(c.r / 255f, c.g / 255f, c.b / 255f, c.a / 255f); }
+
+        public override string ToString() { return FormattableString.Invariant($"RGBA({r:0.00}, {g:0.00}, {b:0.00}, {a:0.00})"); }
     }
 
     public struct Color32

@@ -8,7 +8,8 @@ namespace UnityEngine
 
     public class Material : Object
     {
-        [System.NonSerialized] readonly Dictionary<string, Color> colors = new Dictionary<string, Color>();
+        /// <summary>The colours set, by property name.</summary>
+        [System.NonSerialized] public readonly Dictionary<string, Color> colors = new Dictionary<string, Color>();
         public Vector2 mainTextureOffset;
 
         public void SetColor(string property, Color color) { colors[property] = color; }

@@ -1,5 +1,6 @@
 // Stand-in for Unity's UI, events, event systems and scene manager (UnityEngine.UI, UnityEngine.Events,
-// UnityEngine.EventSystems, UnityEngine.SceneManagement). A Text prints "text NAME: value" when it changes.
+// UnityEngine.EventSystems, UnityEngine.SceneManagement). A Text prints "text NAME: value" when it changes,
+// unless it was destroyed.
 using System.Collections.Generic;
 
 namespace UnityEngine.Events
@@ -39,7 +40,7 @@ namespace UnityEngine.UI
             {
                 if (this.value == value) return;
                 this.value = value;
-                Engine.Print("text " + name + ": " + (value ?? "").Replace(System.Environment.NewLine, " | "));
+                if (!destroyed) Engine.Print("text " + name + ": " + (value ?? "").Replace(System.Environment.NewLine, " | "));
             }
         }
     }

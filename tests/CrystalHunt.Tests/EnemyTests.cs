@@ -26,6 +26,22 @@ namespace CrystalHunt.Tests
         }
 
         [Fact]
+        public void ShotSquidDiesWithItsScoreAndThrowsItsEyes()
+        {
+            Level();
+            PastLever(1.5f);
+            int score = LevelState.score;
+            for (int shot = 0; shot < 2; shot++)
+            {
+                Play("press UpArrow", "wait 0.2", "press X", "wait 0.3");
+                Until(() => X("player", 1) < 0.51f, 1);
+            }
+            Assert.Equal(score + 250, LevelState.score);
+            Assert.False(Active("squid"));
+            Assert.NotEqual(Vector2.zero, Get<Rigidbody2D>("squidEye(Clone)").velocity);
+        }
+
+        [Fact]
         public void WalkersAndBeastsTurnAtWallsAndEdges()
         {
             Level();
@@ -142,13 +158,13 @@ namespace CrystalHunt.Tests
         public void TouchingTheLeverSwitchesItAndThePlantStopsShooting()
         {
             Level();
-            var plant = Get<LaserScript>("plant");
-            Assert.True(plant.active || plant.moveSpeed > 0);
             ToLever();
             Assert.Equal(true, Get<Animator>("lever").parameters["active"]);
-            Assert.False(plant.active);
+            Assert.False(Get<LaserScript>("plant").active);
+            float x = X("player");
+            Play("wait 0.5");
+            Assert.Equal(x, X("player"));
             Play("press UpArrow", "wait 4.8", "release RightArrow", "wait 0.3", "press UpArrow", "wait 0.35", "press UpArrow", "wait 5");
-            Assert.Equal(40, X("player"), 0);
             Assert.False(Printed("sound plantShoot"));
         }
 

@@ -1,6 +1,5 @@
 using CrystalHunt.Example;
 using UnityEngine;
-using UnityEngine.Advertisements;
 using UnityEngine.UI;
 using Xunit;
 using static CrystalHunt.Tests.Game;
@@ -47,7 +46,7 @@ namespace CrystalHunt.Tests
         public void AFinishedRewardVideoRevivesThePlayerWithAHeart()
         {
             Level();
-            Advertisement.Initialize("test");
+            Play("online", "press P", "wait 0.1", "click pauseRestartButton", "wait 7");
             OnLedgeBeforeThePlant();
             PlayerScript player = MainScript.instance.player;
             Assert.True(Until(() => player.dead, 10));
@@ -100,20 +99,25 @@ namespace CrystalHunt.Tests
         }
 
         [Fact]
-        public void VerticalAndCircularPlatformsMoveAlongTheirWayPoints()
+        public void ThePlayerRidesTheLiftAndTheWheel()
         {
-            Start(Scenes.FirstLevelScene);
-            float low = 99, high = 0;
-            Until(() =>
-            {
-                low = System.Math.Min(low, X("liftPlatform", 1)); high = System.Math.Max(high, X("liftPlatform", 1));
-                Vector2 wheel = GameObject.Find("wheelPlatform").transform.position;
-                Assert.Equal(1.5f, Vector2.Distance(wheel, new Vector2(84, 6.5f)), 2);
-                return false;
-            }, 6);
-            Assert.Equal(4, low, 1);
-            Assert.Equal(7, high, 1);
-            Assert.Equal(91, X("liftPlatform"));
+            Level();
+            ToExit();
+            WalkTo(90.1f);
+            Until(() => X("liftPlatform", 1) < 1.3f, 5);
+            Play("press UpArrow", "press RightArrow", "wait 0.35", "release RightArrow");
+            Assert.True(Until(() => X("liftPlatform", 1) > 4.1f, 3));
+            Assert.Equal(X("liftPlatform", 1) + 0.75f, X("player", 1), 1);
+
+            WalkTo(98);
+            Until(() => X("wheelPlatform") < 97 && X("wheelPlatform", 1) < 2.7f, 5);
+            Play("press UpArrow", "wait 1");
+            Vector2 offset = GameObject.Find("player").transform.position - GameObject.Find("wheelPlatform").transform.position;
+            Play("wait 2");
+            Vector2 now = GameObject.Find("player").transform.position - GameObject.Find("wheelPlatform").transform.position;
+            Assert.True(X("player", 1) > 4);
+            Assert.Equal(offset.x, now.x, 1);
+            Assert.Equal(offset.y, now.y, 1);
         }
 
         [Fact]
@@ -168,7 +172,7 @@ namespace CrystalHunt.Tests
             Assert.Equal(60, X("escapeButton", 1));
             Play("press E", "wait 0.1");
             Assert.True(player.hasLeftLevel);
-            Assert.Equal(new Vector2(1950, 9), Saved("Basevalues"));
+            Assert.Equal(new Vector2(3575, 9), Saved("Basevalues"));
             Assert.Equal(new Vector2(3, 3), Saved("Level1"));
             Play("wait 2");
             Assert.Equal("Level 1 cleared!", Text("levelClearedLabel"));
@@ -179,7 +183,7 @@ namespace CrystalHunt.Tests
             Assert.Equal("gemGreen", Get<Image>("winGem").sprite.name);
             Play("click nextLevelButton", "wait 0.6");
             Assert.Equal(5, Scene);
-            Assert.Equal(1950, LevelState.score);
+            Assert.Equal(3575, LevelState.score);
             Play("wait 6.5", "press P", "wait 0.1", "click pauseLevelSelectButton", "wait 0.6");
             Assert.False(Get<levelMenuIconScript>("level02").locked);
             Assert.True(Get<levelMenuIconScript>("level03").locked);
@@ -200,19 +204,24 @@ namespace CrystalHunt.Tests
         {
             Level();
             ToExit();
-            Play("press E", "wait 2.5", "press Space", "release Space", "wait 0.6");
+            Play("press E", "wait 4", "press Space", "release Space", "wait 1");
             Assert.Equal(5, Scene);
-            Level();
+            Assert.Equal("scene 5 loaded", Engine.Lines.FindLast(l => l.StartsWith("scene") || l.StartsWith("text gemsCollectedLabel")));
+            Level(22);
             ToExit();
-            Play("press E", "wait 2.5", "press Escape", "release Escape", "wait 0.6");
-            Assert.Equal(2, Scene);
+            Play("press E", "wait 2.5", "press Space", "release Space", "wait 0.6");
+            Assert.True(Printed("error: scene 26 can't be loaded: it is not in the build"));
+            Assert.Equal(25, Scene);
+            Play("press Escape", "release Escape", "wait 0.6");
+            Assert.Equal(3, Scene);
         }
 
         [Fact]
         public void EAwayFromAnyDoorOrTerminalDoesNothing()
         {
             PlayerScript player = Level();
-            Play("press E", "wait 0.5", "press C", "wait 2.5");
+            Play("press E", "wait 0.5", "click escapeButton", "wait 2.5");
+            Assert.True(Printed("escapeButton is hidden"));
             Assert.False(player.hasLeftLevel);
             Assert.False(Get<PlatformController>("platform").active);
             Assert.False(Active("winPanel"));
@@ -229,7 +238,7 @@ namespace CrystalHunt.Tests
             Assert.False(Active("winPanel"));
             string end = Text("endText");
             Assert.Contains("Total gems collected : 3", end);
-            Assert.Contains("Total pickups found : 3", end);
+            Assert.Contains("Total pickups found : 6", end);
             Assert.Contains("Total workers freed : 2", end);
             Assert.Contains("Thank you for playing Crystal Hunt!", end);
             Play("click rateButton");

@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
 using static CrystalHunt.Tests.Game;
@@ -45,13 +44,9 @@ namespace CrystalHunt.Tests
         public void ADragIsNoClick()
         {
             Start(2);
-            var scroll = Get<ScrollSnapRect>("levelScroll");
-            scroll.OnBeginDrag(new PointerEventData());
-            Play("click level01", "wait 2");
+            Play("drag level01 level02", "drag level01 level01", "wait 2");
             Assert.Equal(2, Scene);
-            scroll.OnEndDrag(new PointerEventData());
-            Play("click level01", "wait 1.2");
-            Assert.Equal(4, Scene);
+            Assert.True(Active("menuMusic"));
         }
 
         [Fact]

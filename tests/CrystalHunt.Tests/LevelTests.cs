@@ -1,6 +1,5 @@
 using CrystalHunt.Example;
 using UnityEngine;
-using UnityEngine.Advertisements;
 using UnityEngine.UI;
 using Xunit;
 using static CrystalHunt.Tests.Game;
@@ -33,7 +32,7 @@ namespace CrystalHunt.Tests
         public void AnAdIsShownBeforeTheFifthLevelStartWhenTheServiceIsReady()
         {
             Level();
-            Advertisement.Initialize("test");
+            Play("online");
             for (int i = 0; i < 3; i++) Play("press P", "wait 0.1", "click pauseRestartButton", "wait 7");
             Assert.False(Printed("ad video shown"));
             Assert.Equal(4, PlayerPrefsX.GetLong("levelsPlayed"));
@@ -123,6 +122,14 @@ namespace CrystalHunt.Tests
             Assert.Equal(1950, LevelState.score);
             Assert.Equal(3, LevelState.gemsCollected);
             Assert.Equal(3, LevelState.pickupsTaken);
+            PastLever(0.6f);
+            WalkTo(29);
+            Assert.Equal(1950 + 500, LevelState.score);
+            WalkTo(31);
+            Assert.Equal(2450 + 750, LevelState.score);
+            WalkTo(33);
+            Assert.Equal(3200 + 375, LevelState.score);
+            Assert.Equal(6, LevelState.pickupsTaken);
         }
     
         [Fact]
@@ -154,9 +161,9 @@ namespace CrystalHunt.Tests
             WalkTo(12);
             Assert.True(X("mainCamera") > 10);
             Assert.NotEqual(fog, Get<Renderer>("fog").material.mainTextureOffset);
-            PastLever(23);
-            Assert.True(X("player") > 93);
-            Assert.InRange(X("mainCamera"), 85, 94.5f - 5.5f);
+            PastLever(26);
+            Assert.True(X("player") > 101);
+            Assert.InRange(X("mainCamera"), 93, 102.5f - 5.5f);
         }
 
         [Fact]
