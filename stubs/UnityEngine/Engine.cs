@@ -101,7 +101,6 @@ namespace UnityEngine
         {
             Input.BeginFrame();
             Time.frameCount++;
-            Time.unscaledDeltaTime = dt;
             double target = Time.frameTime + dt * Time.timeScale;
             while (Time.fixedTime + FixedStep <= target + 1e-6)
             {
@@ -254,29 +253,17 @@ namespace UnityEngine
         static void Advance(Coroutine c)
         {
             c.wait = null;
-            while (!c.done && c.stack.Count > 0)
+            bool more;
+            try { more = c.routine.MoveNext(); }
+            catch (Exception e) { Report(e); more = false; }
+            if (!more)
             {
-                IEnumerator top = c.stack.Peek();
-                bool more;
-                try { more = top.MoveNext(); }
-                catch (Exception e) { Report(e); c.done = true; break; }
-                if (!more)
-                {
-                    c.stack.Pop();
-                    continue;
-                }
-                object yielded = top.Current;
-                if (yielded is IEnumerator nested)
-                {
-                    c.stack.Push(nested);
-                    continue;
-                }
-                c.wait = yielded;
-                c.resumeFrame = Time.frameCount + 1;
-                if (yielded is WaitForSeconds w) c.resumeTime = Time.time + w.seconds;
+                c.done = true;
                 return;
             }
-            c.done = true;
+            c.wait = c.routine.Current;
+            c.resumeFrame = Time.frameCount + 1;
+            if (c.wait is WaitForSeconds w) c.resumeTime = Time.time + w.seconds;
         }
 
         static void RunCoroutines()
@@ -345,10 +332,6 @@ namespace UnityEngine
                 foreach (Component c in go.components) c.destroyed = true;
                 objects.Remove(go);
             }
-            else if (obj is Component c)
-            {
-                c.gameObject.components.Remove(c);
-            }
             obj.destroyed = true;
         }
 
@@ -391,7 +374,7 @@ namespace UnityEngine
             return clone;
         }
 
-        // Unity copies serialized fields: public or [SerializeField] ones of scripts, all of the engine's own.
+        // Unity copies serialized fields: the public ones of scripts, all of the engine's own.
         static void CopyFields(Object source, Object target, Dictionary<Object, Object> map)
         {
             Assembly engine = typeof(Engine).Assembly;
@@ -400,7 +383,7 @@ namespace UnityEngine
                 foreach (FieldInfo f in t.GetFields(BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
                 {
                     if (f.IsInitOnly || f.IsDefined(typeof(NonSerializedAttribute), false)) continue;
-                    if (t.Assembly != engine && !f.IsPublic && f.GetCustomAttribute<SerializeField>() == null) continue;
+                    if (t.Assembly != engine && !f.IsPublic) continue;
                     if (typeof(Delegate).IsAssignableFrom(f.FieldType)) continue;
                     f.SetValue(target, MapValue(f.GetValue(source), map));
                 }
@@ -429,7 +412,7 @@ namespace UnityEngine
     public sealed class Coroutine
     {
         internal readonly MonoBehaviour owner;
-        internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
+        internal readonly IEnumerator routine;
         internal object wait;
         internal int resumeFrame;
         internal double resumeTime;
@@ -438,7 +421,7 @@ namespace UnityEngine
         internal Coroutine(MonoBehaviour owner, IEnumerator routine)
         {
             this.owner = owner;
-            stack.Push(routine);
+            this.routine = routine;
         }
     }
 
@@ -447,9 +430,6 @@ namespace UnityEngine
         internal readonly float seconds;
         public WaitForSeconds(float seconds) { this.seconds = seconds; }
     }
-
-    [AttributeUsage(AttributeTargets.Field)]
-    public class SerializeField : Attribute { }
 
     /// <summary>There is no network here: every request ends at once with an error and never connects,
     /// unless the host has made every address reachable.</summary>
@@ -472,7 +452,6 @@ namespace UnityEngine
 
         public static float time { get { return (float)(inFixedStep ? fixedTime : frameTime); } }
         public static float deltaTime { get { return inFixedStep ? Engine.FixedStep : scaledDelta; } internal set { scaledDelta = value; } }
-        public static float unscaledDeltaTime { get; internal set; }
         public static float timeScale { get; set; } = 1;
         public static float timeSinceLevelLoad { get; internal set; }
         public static int frameCount { get; internal set; }
@@ -481,7 +460,6 @@ namespace UnityEngine
         {
             frameTime = fixedTime = 0;
             scaledDelta = 0;
-            unscaledDeltaTime = 0;
             timeScale = 1;
             timeSinceLevelLoad = 0;
             frameCount = 0;
@@ -489,7 +467,7 @@ namespace UnityEngine
         }
     }
 
-    public enum KeyCode { None, Space, Escape, UpArrow, DownArrow, LeftArrow, RightArrow, C, E, P, X }
+    public enum KeyCode { None, Space, Escape, UpArrow, LeftArrow, RightArrow, C, E, P, X }
 
     public static class Input
     {

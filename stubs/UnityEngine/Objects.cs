@@ -163,8 +163,6 @@ namespace UnityEngine
             return Engine.StartCoroutine(this, routine);
         }
 
-        public void StopAllCoroutines() { Engine.StopCoroutines(this); }
-
         public void Invoke(string methodName, float time) { Engine.Invoke(this, methodName, time); }
     }
 
@@ -177,7 +175,6 @@ namespace UnityEngine
         Vector3 scale = Vector3.one;
 
         public Vector3 localPosition { get { return local; } set { local = value; } }
-        public Quaternion localRotation { get { return localRot; } set { localRot = value; } }
         public Vector3 localScale { get { return scale; } set { scale = value; } }
 
         public Transform parent

@@ -110,9 +110,8 @@ namespace UnityEngine
     public class Rigidbody2D : Component
     {
         public Vector2 velocity;
-        public float mass = 1;
 
-        public void AddForce(Vector2 force) { velocity += force * (Engine.FixedStep / mass); }
+        public void AddForce(Vector2 force) { velocity += force * Engine.FixedStep; }
     }
 
     public struct RaycastHit2D

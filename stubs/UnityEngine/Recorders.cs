@@ -63,9 +63,8 @@ namespace UnityEngine
     public class Animation : Behaviour
     {
         public AnimationClip clip = new AnimationClip();
-        public bool isPlaying { get; private set; }
 
-        public bool Play() { return isPlaying = true; }
+        public bool Play() { return true; }
     }
 
     public class ParticleSystem : Component
@@ -78,19 +77,14 @@ namespace UnityEngine
         public MainModule main = new MainModule { duration = 1 };
         public Color startColor = Color.white;
         public float time;
-        /// <summary>Particles emitted by Emit.</summary>
-        public int emitted;
         public bool isPlaying { get; private set; }
 
         public void Play() { isPlaying = true; }
         public void Stop() { isPlaying = false; }
-        public void Emit(int count) { emitted += count; }
+        public void Emit(int count) { }
     }
 
-    public class AudioClip : Object
-    {
-        public float length = 1;
-    }
+    public class AudioClip : Object { }
 
     public class AudioSource : Behaviour
     {

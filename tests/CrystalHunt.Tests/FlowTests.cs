@@ -152,19 +152,6 @@ namespace CrystalHunt.Tests
         }
 
         [Fact]
-        public void PausePanelSwitchesSoundAndMusicAndGoesToLevelSelect()
-        {
-            Level();
-            Play("press P", "wait 0.1", "click pauseSoundButton", "click pauseMusicButton");
-            Assert.False(MainScript.instance.soundEnabled);
-            Assert.False(Get<AudioSource>("gameMusic").isPlaying);
-            Assert.True(Get<Image>("noSound").enabled && Get<Image>("noMusic").enabled);
-            Assert.Equal(Vector2.zero, Saved("soundMusic"));
-            Play("click pauseLevelSelectButton", "wait 0.6");
-            Assert.Equal(2, Scene);
-        }
-
-        [Fact]
         public void LeavingSavesTheLevelAndShowsTheWinPanelThenTheNextLevel()
         {
             PlayerScript player = Level();

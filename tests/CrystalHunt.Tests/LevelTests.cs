@@ -173,10 +173,15 @@ namespace CrystalHunt.Tests
             Assert.True(Get<AudioSource>("gameMusic").isPlaying);
             Play("press UpArrow", "wait 1");
             Assert.Equal(1, Count("sound playerJumpClip"));
-            Play("press P", "wait 0.1", "click pauseSoundButton", "click continueButton", "press UpArrow", "wait 1");
+            Play("press P", "wait 0.1", "click pauseSoundButton");
+            Assert.True(Get<Image>("noSound").enabled);
+            Play("click continueButton", "press UpArrow", "wait 1");
             Assert.Equal(1, Count("sound playerJumpClip"));
 
-            Play("press P", "wait 0.1", "click pauseMusicButton", "click pauseRestartButton", "wait 7");
+            Play("press P", "wait 0.1", "click pauseMusicButton");
+            Assert.True(Get<Image>("noMusic").enabled);
+            Assert.Equal(Vector2.zero, Saved("soundMusic"));
+            Play("click pauseRestartButton", "wait 7");
             Assert.True(MainScript.instance.player.activeInLevel);
             Assert.False(Get<AudioSource>("gameMusic").isPlaying);
             Assert.Equal(1, Count("sound levelMusic"));
