@@ -152,9 +152,9 @@ namespace CrystalHunt.Example
             float z = (float)(Math.Atan2(2 * (q.w * q.z + q.x * q.y), 1 - 2 * (q.y * q.y + q.z * q.z)) * Mathf.Rad2Deg);
             if (Math.Abs(z) >= 0.005f) seen.Add("rotation " + z.ToString("0.00", CultureInfo.InvariantCulture));
             Animator animator = go.GetComponent<Animator>();
-            if (animator != null && animator.triggers.Count > 0) seen.Add("trigger " + animator.triggers[animator.triggers.Count - 1]);
             if (animator != null)
             {
+                if (animator.triggers.Count > 0) seen.Add("trigger " + animator.triggers[animator.triggers.Count - 1]);
                 foreach (var p in animator.parameters)
                 {
                     if (p.Value is bool) seen.Add(p.Key + " " + p.Value.ToString().ToLowerInvariant());
