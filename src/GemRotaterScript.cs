@@ -19,13 +19,13 @@ public class GemRotaterScript : MonoBehaviour {
         switch (direction)
         {
             case Direction.up:
-                transform.Rotate(transform.up, Time.deltaTime * rotateSpeed);
+                transform.Rotate(Vector3.up, Time.deltaTime * rotateSpeed);
                 break;
             case Direction.forward:
-                transform.Rotate(transform.forward, Time.deltaTime * rotateSpeed);
+                transform.Rotate(Vector3.forward, Time.deltaTime * rotateSpeed);
                 break;
             case Direction.right:
-                transform.Rotate(transform.right, Time.deltaTime * rotateSpeed);
+                transform.Rotate(Vector3.right, Time.deltaTime * rotateSpeed);
                 break;
         }
 	}

@@ -264,7 +264,7 @@ public class MainMenuScript : MonoBehaviour
 
 		PlayerPrefsX.SetVector2("Basevalues", Vector2.zero);
 
-		for(int i = 1; i < MAXLEVELS; i++)
+		for(int i = 1; i <= MAXLEVELS; i++)
 		{
 			PlayerPrefsX.SetVector2 (string.Format ("Level{0}", i), Vector2.zero);
 		}

@@ -31,10 +31,8 @@ public class NebulaScrollScript : MonoBehaviour
         }
 
 
-        if(_offset.y > 1f)
-        {
-            _offset.y -= 1f;
-        }
+        _offset.x %= 1f;
+        _offset.y %= 1f;
 
         GetComponent<Renderer>().materials[0].mainTextureOffset = _offset;
     }

@@ -33,7 +33,7 @@ public class PlantGlowScript : MonoBehaviour {
         {
             if (up)
             {
-                color.a += Time.deltaTime * 1.175f;
+                color.a += 0.1f * 1.175f;
 
                 if(color.a > 0.3f)
                 {
@@ -42,7 +42,7 @@ public class PlantGlowScript : MonoBehaviour {
             }
             else if (!up)
             {
-                color.a -= Time.deltaTime * 1.175f;
+                color.a -= 0.1f * 1.175f;
 
                 if (color.a < 0.125f)
                 {

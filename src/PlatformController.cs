@@ -152,7 +152,9 @@ public class PlatformController : RayCastInfo
             return Vector2.zero;
         }
 
-        float distBetweenWayPoints = Vector2.Distance(globalWayPoints[currentWayPoint], globalWayPoints[currentWayPoint + 1]);
+        currentWayPoint %= globalWayPoints.Length;
+        int nextWayPoint = (currentWayPoint + 1) % globalWayPoints.Length;
+        float distBetweenWayPoints = Vector2.Distance(globalWayPoints[currentWayPoint], globalWayPoints[nextWayPoint]);
         percentBetweenWaypoint += Time.deltaTime * speed / distBetweenWayPoints;
         float easedPercentBetweenWaypoint = percentBetweenWaypoint;
         if (easeAmount > 0)
@@ -160,7 +162,7 @@ public class PlatformController : RayCastInfo
             percentBetweenWaypoint = Mathf.Clamp01(percentBetweenWaypoint);
             easedPercentBetweenWaypoint = Ease(percentBetweenWaypoint);
         }
-        newPos = Vector2.Lerp(globalWayPoints[currentWayPoint], globalWayPoints[currentWayPoint + 1], easedPercentBetweenWaypoint);
+        newPos = Vector2.Lerp(globalWayPoints[currentWayPoint], globalWayPoints[nextWayPoint], easedPercentBetweenWaypoint);
 
         if (percentBetweenWaypoint >= 1f)
         {

@@ -101,6 +101,8 @@ public class Controller2D : RayCastInfo
                     break;                
 
                 float slopeAngle = Vector2.Angle(raycastHit.normal, Vector2.up);
+                if (i == 0 && slopeAngle <= maxClimbAngle)
+                    ClimbeSlope(ref velocity, slopeAngle);
 
                 if (!collisions.climbingSlope || slopeAngle > maxClimbAngle)
                 {

@@ -77,7 +77,7 @@ public class EnemyController2D : EnemyRayCastInfo
 
     private void VerticalCollisions(Direction direction)
     {
-        float directionY = direction == Direction.up ? -1 : 1;
+        float directionY = direction == Direction.up ? 1 : -1;
         float rayLength = 0.15f;
 
         Vector2 rayOrigin = (direction == Direction.up) ? raycastOrigins.up : raycastOrigins.down;
@@ -130,7 +130,7 @@ public class EnemyController2D : EnemyRayCastInfo
             {
                 case Direction.left:
                     rayOrigin1 = raycastOrigins.left;
-                    rayOrigin1.y -= -0.1f;
+                    rayOrigin1.y -= 0.1f;
 
                     rayOrigin2 = rayOrigin1;
                     rayOrigin2.y += 0.2f; //two raycast therefore it does not have to be this accurate

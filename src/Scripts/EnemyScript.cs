@@ -11,8 +11,8 @@ public class EnemyScript : BaseEnemyScript
     {
         base.Start();
 
-        if (animated)
-            anim = this.GetComponent<Animator>();
+        if (!animated)
+            anim = null;
 
         staticFacing = false;
         viewLength = 6; // we want to view further away ;

@@ -56,6 +56,12 @@ namespace CrystalHunt.Tests
             Assert.InRange(walkerMax, 52.5f, 54 - 0.15f - 0.4f);
             Assert.InRange(beastMin, 77.15f + 0.4f, 78.5f);
             Assert.InRange(beastMax, 81, 82);
+            var walker = Get<EnemyScript>("walker");
+            float y = X("walker", 1);
+            walker.transform.position += Vector3.up;
+            walker.SetMoveDirection(Direction.down);
+            Assert.True(Until(() => walker.moveDirection == Direction.up, 2));
+            Assert.True(X("walker", 1) > y + 0.2f);
         }
 
         [Fact]

@@ -88,6 +88,7 @@ namespace CrystalHunt.Tests
             Assert.Equal(60, X("terminalButton", 1));
             Assert.False(platform.active);
             float x = X("player");
+            platform.cyclic = true;
             Play("press E", "wait 2");
             Assert.True(platform.active);
             Assert.True(Get<TerminalScript>("terminal").used);
@@ -96,6 +97,7 @@ namespace CrystalHunt.Tests
             Assert.Equal(0.5f, X("player", 1), 2);
             Play("click terminalButton", "press C", "wait 0.1");
             Assert.Equal(1, Count("sound platformStart"));
+            Assert.True(Until(() => X("platform") < 21, 4));
         }
 
         [Fact]
@@ -187,7 +189,7 @@ namespace CrystalHunt.Tests
         }
 
         [Fact]
-        public void WinPanelSpaceLoadsTheNextLevelAndEscapeTheLevelSelect()
+        public void WinPanelSpaceLoadsTheNextLevelOrTheEndPanelAndEscapeTheLevelSelect()
         {
             Level();
             ToExit();
@@ -197,10 +199,12 @@ namespace CrystalHunt.Tests
             Level(22);
             ToExit();
             Play("press E", "wait 2.5", "press Space", "release Space", "wait 0.6");
-            Assert.True(Printed("error: scene 26 can't be loaded: it is not in the build"));
-            Assert.Equal(25, Scene);
-            Play("press Escape", "release Escape", "wait 0.6");
-            Assert.Equal(3, Scene);
+            Assert.False(Active("winPanel"));
+            Assert.True(Active("endPanel"));
+            Level();
+            ToExit();
+            Play("press E", "wait 2.5", "press Escape", "release Escape", "wait 0.6");
+            Assert.Equal(2, Scene);
         }
 
         [Fact]

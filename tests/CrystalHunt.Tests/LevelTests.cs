@@ -55,6 +55,12 @@ namespace CrystalHunt.Tests
             Play("hold leftButton 0.5", "wait 0.3");
             Assert.True(X("player") < x - 1);
             Assert.Equal(0.5f, X("player", 1), 2);
+            // A round rock on the ground (layer 9) is a slope to climb, not a wall.
+            var rock = new GameObject("rock") { layer = 9 };
+            rock.transform.position = new Vector3(X("player") + 1, -0.4f, 0);
+            rock.AddComponent<CircleCollider2D>().radius = 0.5f;
+            Play("press RightArrow", "wait 1");
+            Assert.True(X("player") > rock.transform.position.x + 1);
         }
 
         [Fact]
@@ -159,11 +165,11 @@ namespace CrystalHunt.Tests
             Level();
             Vector2 fog = Get<Renderer>("fog").material.mainTextureOffset;
             WalkTo(12);
-            Assert.True(X("mainCamera") > 10);
+            Assert.True(X("mainCamera") > X("player") + 3);
             Assert.NotEqual(fog, Get<Renderer>("fog").material.mainTextureOffset);
             PastLever(26);
             Assert.True(X("player") > 101);
-            Assert.InRange(X("mainCamera"), 93, 102.5f - 5.5f);
+            Assert.InRange(X("mainCamera"), 93, 102.5f - 5.5f + 2);
         }
 
         [Fact]

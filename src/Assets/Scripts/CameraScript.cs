@@ -66,7 +66,7 @@ public class CameraScript : MonoBehaviour
 
         if (focusArea.velocity.x != 0)
         {
-            lookAheadDirectionX = Mathf.Sin(focusArea.velocity.x);
+            lookAheadDirectionX = Mathf.Sign(focusArea.velocity.x);
         }
         targetLookAheadX = lookAheadDirectionX * lookAheadDistX;
 
@@ -140,7 +140,7 @@ public class CameraScript : MonoBehaviour
                     shiftY = targetBounds.min.y - bottom;
                     shiftY = Mathf.Clamp(shiftY, -1, 1);
                 }
-                else if (targetBounds.max.y > top && targetBounds.min.y < maxTop)
+                else if (targetBounds.max.y > top && targetBounds.max.y < maxTop)
                 {
                     shiftY = targetBounds.max.y - top;
                     shiftY = Mathf.Clamp(shiftY, -1, 1);

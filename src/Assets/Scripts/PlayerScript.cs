@@ -268,7 +268,7 @@ public class PlayerScript : MonoBehaviour
             return null;
         
         for (int i = 0; i < terminals.Length; i++) {
-            if (!terminals[i].used && Vector2.Distance(myTransform.position, terminals[i].position) < terminals[0].radius) {
+            if (!terminals[i].used && Vector2.Distance(myTransform.position, terminals[i].position) < terminals[i].radius) {
                 return terminals[i];
             }
         }

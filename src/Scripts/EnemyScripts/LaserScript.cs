@@ -84,7 +84,7 @@ public class LaserScript : BaseEnemyScript {
     void SetActive(bool _active) {
         if (!handlingSwitch) {
             handlingSwitch = true;
-            StartCoroutine(DeactivateLaser());
+            StartCoroutine(_active ? DeactivateLaser() : ActivateLaser());
         }
     }
 

@@ -63,7 +63,7 @@ public class PanelWinScript : MonoBehaviour {
     private void Update() {
         if(Input.GetKeyUp(KeyCode.Space) && spacebarPressed == false) {
             spacebarPressed = true;
-            LevelHudScript.instance.SetControlUp(ButtonTypes.nextLevel);
+            LevelHudScript.instance.SetControlUp(LevelScript.instance.isLastLevel ? ButtonTypes.winWorldPanel : ButtonTypes.nextLevel);
         } else if(Input.GetKeyUp(KeyCode.Escape) && escapePressed == false) {
             escapePressed = true;
             LevelHudScript.instance.SetControlUp(ButtonTypes.backToLevelSelect);

@@ -362,6 +362,7 @@ public class SoundManagerScript : MonoBehaviour {
 
         // Don't pitch this sound, it plays at a consistant speed so never 
         // run out
+        playerAudioSource.pitch = 1f;
         playerAudioSource.volume = 0.15f;
         playerAudioSource.PlayOneShot(beamInClip);
     }
@@ -379,6 +380,7 @@ public class SoundManagerScript : MonoBehaviour {
 
         // Don't pitch this sound, it plays at a consistant speed so never 
         // run out
+        playerAudioSource.pitch = 1f;
         playerAudioSource.volume = 0.25f;
         playerAudioSource.PlayOneShot(wormDeathClip);
     }
@@ -396,6 +398,7 @@ public class SoundManagerScript : MonoBehaviour {
 
         // Don't pitch this sound, it plays at a consistant speed so never 
         // run out
+        playerAudioSource.pitch = 1f;
         playerAudioSource.volume = 0.25f;
         playerAudioSource.PlayOneShot(beastGruntClip);
     }
@@ -413,6 +416,7 @@ public class SoundManagerScript : MonoBehaviour {
 
         // Don't pitch this sound, it plays at a consistant speed so never 
         // run out
+        playerAudioSource.pitch = 1f;
         playerAudioSource.volume = 0.25f;
         playerAudioSource.PlayOneShot(heartDropClip);
     }
@@ -447,6 +451,7 @@ public class SoundManagerScript : MonoBehaviour {
 
         // Don't pitch this sound, it plays at a consistant speed so never 
         // run out
+        playerAudioSource.pitch = 1f;
         playerAudioSource.volume = 0.25f;
         playerAudioSource.PlayOneShot(starGemDropClip);
     }
@@ -464,6 +469,7 @@ public class SoundManagerScript : MonoBehaviour {
 
         // Don't pitch this sound, it plays at a consistant speed so never 
         // run out
+        playerAudioSource.pitch = 1f;
         playerAudioSource.volume = 0.25f;
         playerAudioSource.PlayOneShot(heartDropClip);
     }
@@ -482,6 +488,7 @@ public class SoundManagerScript : MonoBehaviour {
 
         // Don't pitch this sound, it plays at a consistant speed so never 
         // run out
+        playerAudioSource.pitch = 1f;
         playerAudioSource.volume = 0.155f;
         playerAudioSource.clip = gemCountClip;
         playerAudioSource.Play();

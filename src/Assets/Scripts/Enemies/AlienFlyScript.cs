@@ -21,8 +21,8 @@ public class AlienFlyScript : BaseEnemyScript
     public override void Start()
     {
         base.Start();
-        if (animated)
-            anim = GetComponent<Animator>();
+        if (!animated)
+            anim = null;
         spriteRenderer = myTransform.GetChild(0).GetComponent<SpriteRenderer>();
         SetupRenderer();
         staticFacing = false;

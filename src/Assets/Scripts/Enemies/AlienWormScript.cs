@@ -11,8 +11,8 @@ public class AlienWormScript : BaseEnemyScript
     public override void Start()
     {
         base.Start();
-        if (animated)
-            anim = GetComponent<Animator>();
+        if (!animated)
+            anim = null;
         staticFacing = false;
         viewLength = 6f;
         baseMoveSpeed = moveSpeed;

@@ -199,7 +199,7 @@ public class BaseEnemyScript : MonoBehaviour
 
             controller.Move(velocity * Time.deltaTime);
 
-            if (velocity.x > 0)
+            if (velocity.x != 0)
             {
                 SetMovementState(MovementState.walking);
             }
