@@ -4,7 +4,7 @@ using System.Collections.Generic;
 public class FogScript : MonoBehaviour {
     public CameraScript cameraScript;
     private Vector2 cameraPostion;
-    private Vector2 cameraPostion2;
+    private Vector2 fogOffset;
     private Vector2 previousCameraPosition;
     private Renderer myRenderer;
     
@@ -25,14 +25,14 @@ public class FogScript : MonoBehaviour {
         myRenderer = GetComponent<Renderer>();
         myRenderer.sharedMaterial.SetColor("_Color", colorList[Random.Range(0, colorList.Count)]);
         previousCameraPosition = cameraScript.focusPosition;
-        cameraPostion2 = Vector2.zero;
+        fogOffset = Vector2.zero;
     }
 
     private void Update() {
         Vector2 cameraMove = previousCameraPosition - cameraScript.focusPosition;
-        cameraPostion2 += cameraMove * 0.05f;
+        fogOffset += cameraMove * 0.05f;
 
-        myRenderer.sharedMaterial.mainTextureOffset = -cameraPostion2;
+        myRenderer.sharedMaterial.mainTextureOffset = -fogOffset;
         previousCameraPosition = cameraScript.focusPosition;
     }
 }

@@ -50,7 +50,7 @@ public class LevelHudScript : MonoBehaviour
 	public PanelEndScript endPanelScript;
 	public LevelInfoScript levelInfoScript;
 
-	WaitForSeconds waitfor01;
+	WaitForSeconds waitFor02;
 
 	void Awake()
 	{
@@ -63,7 +63,7 @@ public class LevelHudScript : MonoBehaviour
         level = LevelScript.instance;
         player.GetHit += new PlayerScript.EventHandler(ReduceLives);
         levelPanel_win.gameObject.SetActive(false);
-        this.waitfor01= new WaitForSeconds(0.2f);
+        this.waitFor02= new WaitForSeconds(0.2f);
 		
 		
 		levelPanel_win.gameObject.SetActive(false);
@@ -102,7 +102,7 @@ public class LevelHudScript : MonoBehaviour
 			{
 				terminalButton.Hide(0);
 			}
-			yield return waitfor01;
+			yield return waitFor02;
 		}
 
 		pauseButton.Hide(0);

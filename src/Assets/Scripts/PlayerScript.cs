@@ -39,7 +39,7 @@ public class PlayerScript : MonoBehaviour
     public bool hasLeftLevel { get; 	 set;}
     private Animator anim;
     private Transform myTransform;
-    private int IdleHash 		= Animator.StringToHash("hVelocity");
+    private int hVelocityHash 	= Animator.StringToHash("hVelocity");
     private int runningHash 	= Animator.StringToHash("isRunning");
     private int inAirHash 		= Animator.StringToHash("isInAir");
     private int vVelocityHash 	= Animator.StringToHash("vVelocity");
@@ -235,7 +235,7 @@ public class PlayerScript : MonoBehaviour
             CheckForDust();
 
             // Set some values of the animator and reset jump related stuff
-            anim.SetFloat(IdleHash, (Mathf.Abs(velocity.x)));
+            anim.SetFloat(hVelocityHash, (Mathf.Abs(velocity.x)));
             anim.SetBool(runningHash,running);
             anim.SetBool(inAirHash, !controller.collisions.below);
             anim.SetFloat(vVelocityHash, (!controller.collisions.below ? velocity.y : -0.05f));
@@ -341,20 +341,19 @@ public class PlayerScript : MonoBehaviour
     #endregion
 
     public void UpdateCamVelocity() {
-        Vector3 velocityy = Vector3.zero;
-        float xxx = camFollow.position.x;
-        float yyy = camFollow.position.y;
+        float camX = camFollow.position.x;
+        float camY = camFollow.position.y;
 
         if (previousDirection == Direction.right) {
-            xxx = Mathf.MoveTowards(xxx, myTransform.position.x +camLookaheadValue, Time.deltaTime * 4.5f);
-            yyy = Mathf.MoveTowards(yyy, myTransform.position.y, Time.deltaTime * 6.75f);
+            camX = Mathf.MoveTowards(camX, myTransform.position.x +camLookaheadValue, Time.deltaTime * 4.5f);
+            camY = Mathf.MoveTowards(camY, myTransform.position.y, Time.deltaTime * 6.75f);
         }
         else if (previousDirection == Direction.left) {
-            xxx = Mathf.MoveTowards(xxx, myTransform.position.x - camLookaheadValue, Time.deltaTime * 4.5f);
-            yyy = Mathf.MoveTowards(yyy, myTransform.position.y, Time.deltaTime * 6.75f);
+            camX = Mathf.MoveTowards(camX, myTransform.position.x - camLookaheadValue, Time.deltaTime * 4.5f);
+            camY = Mathf.MoveTowards(camY, myTransform.position.y, Time.deltaTime * 6.75f);
         }
 
-        camFollow.position = new Vector3(xxx, yyy, 0);
+        camFollow.position = new Vector3(camX, camY, 0);
     }
 
     #region Life reducion and state controll
