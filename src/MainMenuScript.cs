@@ -70,7 +70,7 @@ public class MainMenuScript : MonoBehaviour
 		GameObject menuMusic = GameObject.Find ("menuMusic");
 
 		if(menuMusic == null){
-			menuMusic = (GameObject) Instantiate(menuMusic_template);
+			menuMusic = Instantiate(menuMusic_template);
 		}
 
 		menuMusicScript = menuMusic.GetComponent<MenuMusicScript>();

@@ -34,7 +34,7 @@ public class MenuBatScript : MonoBehaviour
 	float LookAt2D(Vector2 eye, Vector2 target){
 		
 			Vector2 direction = (target - eye).normalized;
-			float angle = Mathf.Atan2(direction.y, direction.x) * (float)Mathf.Rad2Deg - 90;
+			float angle = Mathf.Atan2(direction.y, direction.x) * Mathf.Rad2Deg - 90;
 		
 		return angle;
 	}

@@ -69,7 +69,7 @@ public class PickupScript : MonoBehaviour
 
                 plusOne.startColor = particleColor;
 
-                var ps = Instantiate(plusOne, myTransform.position, Quaternion.identity) as ParticleSystem;
+                Instantiate(plusOne, myTransform.position, Quaternion.identity);
 
 
 

@@ -134,7 +134,7 @@ public class PlatformController : RayCastInfo
         // translate point back:
         p.x = xnew + pivot.x;
         p.y = ynew + pivot.y;
-        return (Vector2)p;
+        return p;
     }
 
     Vector2 CalculateCircularPlatformMovement()
@@ -142,7 +142,7 @@ public class PlatformController : RayCastInfo
         // just rotation for now. 
         newPos = rotate_point(globalWayPoints[1], Time.deltaTime * speed, myTransform.position);
         
-        return (Vector2)newPos - (Vector2)myTransform.position;
+        return newPos - (Vector2)myTransform.position;
     }
 
     Vector2 CalculatePlatformMovement()
@@ -251,7 +251,7 @@ public class PlatformController : RayCastInfo
 
                 if (MainScript.instance.DEBUGMODE)
                 {
-                    Debug.DrawRay(rayOrigin, Vector2.up * directionY * 1, Color.yellow);
+                    Debug.DrawRay(rayOrigin, Vector2.up * directionY, Color.yellow);
                 }
 
                 if (raycastHit && !movedPassengers.Contains(raycastHit.transform) 
@@ -279,7 +279,7 @@ public class PlatformController : RayCastInfo
 
                 if (MainScript.instance.DEBUGMODE)
                 {
-                    Debug.DrawRay(rayOrigin, Vector2.up * directionY * 1, Color.red);
+                    Debug.DrawRay(rayOrigin, Vector2.up * directionY, Color.red);
                 }
 
 				if (raycastHit && !movedPassengers.Contains(raycastHit.transform) 
@@ -308,7 +308,7 @@ public class PlatformController : RayCastInfo
 
                 if (MainScript.instance.DEBUGMODE)
                 {
-                    Debug.DrawRay(rayOrigin, Vector2.up * directionY * 1, Color.red);
+                    Debug.DrawRay(rayOrigin, Vector2.up * directionY, Color.red);
                 }
 
 				if (raycastHit && !movedPassengers.Contains(raycastHit.transform) 

@@ -194,7 +194,7 @@ public class Controller2D : RayCastInfo
 
             raycastHit = Physics2D.Raycast(rayOrigin, Vector2.up * directionY, rayLength, vCollisionMask);
             if(showDebugLines)
-                Debug.DrawRay(rayOrigin, Vector2.up * directionY*1, Color.red);            
+                Debug.DrawRay(rayOrigin, Vector2.up * directionY, Color.red);            
 
             if (raycastHit)
             {

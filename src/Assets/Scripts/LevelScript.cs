@@ -533,28 +533,22 @@ public class LevelScript : MonoBehaviour
 		if (value == 250)
 		{
 
-			_score = (Transform)Instantiate(score_250, position + new Vector3(0, 0.1f, 0), Quaternion.identity);
+			_score = Instantiate(score_250, position + new Vector3(0, 0.1f, 0), Quaternion.identity);
         }
 		else if (value == 375)
 		{
 
-			_score =
-				(Transform)
-				Instantiate(score_375, position + new Vector3(0, 0.1f, 0), Quaternion.identity);
+			_score = Instantiate(score_375, position + new Vector3(0, 0.1f, 0), Quaternion.identity);
         }
 		else if (value == 500)
 		{
 
-			_score =
-				(Transform)
-				Instantiate(score_500, position + new Vector3(0, 0.1f, 0), Quaternion.identity);
+			_score = Instantiate(score_500, position + new Vector3(0, 0.1f, 0), Quaternion.identity);
         }
 		else
 		{
 
-			_score =
-				(Transform)
-				Instantiate(score_750, position + new Vector3(0, 0.1f, 0), Quaternion.identity);
+			_score = Instantiate(score_750, position + new Vector3(0, 0.1f, 0), Quaternion.identity);
 		}
 		    
 		yield return wait2sec;

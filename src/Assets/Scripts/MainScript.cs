@@ -140,7 +140,7 @@ public class MainScript : MonoBehaviour {
 		total.x += gems;
 		total.y += bullets;
 		total.z += pickups;
-		PlayerPrefsX.SetVector3("TotalGemBulletPickupCount", new Vector3(total.x, total.y, total.z));
+		PlayerPrefsX.SetVector3("TotalGemBulletPickupCount", total);
 		
 		if (instance.DEBUGMODE)
 		{
@@ -178,7 +178,7 @@ public class MainScript : MonoBehaviour {
 		
 		total.x += enemies;
 		total.y += workers;
-		PlayerPrefsX.SetVector2("TotalEnemyWorkerValues", new Vector3(total.x, total.y));
+		PlayerPrefsX.SetVector2("TotalEnemyWorkerValues", total);
 		
 		if (instance.DEBUGMODE)
 		{
@@ -245,7 +245,7 @@ public class MainScript : MonoBehaviour {
 	
 	void SetSoundMusic()
 	{
-		PlayerPrefsX.SetVector2("soundMusic", new Vector2(sound == true ? 1 : 0, music == true ? 1 : 0));
+		PlayerPrefsX.SetVector2("soundMusic", new Vector2(sound ? 1 : 0, music ? 1 : 0));
 	}
 
 	//is used for the ad;
@@ -277,7 +277,7 @@ public class MainScript : MonoBehaviour {
 	
 	public RatingTypes GetRating(RatingTypes ratingType)
 	{
-		return (RatingTypes)(int)PlayerPrefsX.GetLong("ratingChoice", (int)RatingTypes.reminder);
+		return (RatingTypes)PlayerPrefsX.GetLong("ratingChoice", (int)RatingTypes.reminder);
 	}
 	
 	public bool ReadyToShowAd(){

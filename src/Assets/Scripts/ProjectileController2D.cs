@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class ProjectileController2D : ProjectileRayCastInfo
 {
-    public ProjectileController2D.CollisionInfo collisions;
+    public CollisionInfo collisions;
 
     private Transform myTransform;
     private short damage = 1; //hoever many hitpoints enemies can be substrated
@@ -42,7 +42,7 @@ public class ProjectileController2D : ProjectileRayCastInfo
         float rayLenght = 0.15f;//velocity and raylenght will always be the same, not required to calculate.
 
         Vector2 rayOrigin = (direction == Direction.left) ? raycastOrigins.left : raycastOrigins.right;
-        RaycastHit2D hit = Physics2D.Raycast(rayOrigin, Vector2.right * directionX, rayLenght, (int)collisionMask);
+        RaycastHit2D hit = Physics2D.Raycast(rayOrigin, Vector2.right * directionX, rayLenght, collisionMask);
           
         if (MainScript.instance.DEBUGMODE)  {
 			Debug.DrawRay(rayOrigin, (Vector2.right * directionX) * rayLenght, Color.white);
