@@ -320,19 +320,19 @@ public class LevelScript : MonoBehaviour
 		switch (enemyType)
         {
         case BaseEnemyTypes.Fly:
-            StartCoroutine(SetupScoreAnimation(375, position));
+            StartCoroutine(SetupScoreAnimation(ALIENFLY, position));
 			break;
         case BaseEnemyTypes.Warrior:
-            StartCoroutine(SetupScoreAnimation(500, position));
+            StartCoroutine(SetupScoreAnimation(GUARD, position));
 			break;
         case BaseEnemyTypes.Worm:
-            StartCoroutine(SetupScoreAnimation(375, position));
+            StartCoroutine(SetupScoreAnimation(ALIENWORM, position));
 			break;
         case BaseEnemyTypes.Beast:
-            StartCoroutine(SetupScoreAnimation(750, position));
+            StartCoroutine(SetupScoreAnimation(BEAST, position));
 			break;
         case BaseEnemyTypes.Squid:
-            StartCoroutine(SetupScoreAnimation(250, position));
+            StartCoroutine(SetupScoreAnimation(ALIENSQUID, position));
 			break;
 		default:
 		{
