@@ -106,7 +106,7 @@ public class PlayerScript : MonoBehaviour
             }
         }
         else {
-            System.Array.Resize<TerminalScript>(ref terminals, 0); ;
+            System.Array.Resize<TerminalScript>(ref terminals, 0);
         }
     }
 
